@@ -43,10 +43,7 @@ namespace TabTextFinder.Finder
         /// <param name="key">キー</param>
         public new bool Remove(string key)
         {
-            // The indexer throws for a missing key instead of returning null, so removing an
-            // absent key does not reach the false return.
-            var cache = this[key];
-            if (cache == null) return false;
+            if (!TryGetValue(key, out var cache)) return false;
             Size -= cache.Size;
             return base.Remove(key);
         }
